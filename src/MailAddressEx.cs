@@ -1,0 +1,548 @@
+namespace OutlookFileManager
+{
+    using Microsoft.Office.Interop.Outlook;
+
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Text;
+    using System.Net.Mail;
+
+    /// <summary>
+    /// Outlook Address
+    /// </summary>
+    public class MailAddressEx
+    {
+        /// <summary>
+        /// Outlook.AddressEntry
+        /// </summary>
+        public AddressEntry AddressEntry;
+
+        /// <summary>
+        /// AddressEntry.Address
+        /// </summary>
+        public string Address = string.Empty;
+
+        /// <summary>
+        /// AddressEntry.Name
+        /// </summary>
+        public string DisplayName = string.Empty;
+
+        /// <summary>
+        /// OlMailRecipientType
+        /// </summary>
+        public int Type = -1;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MailAddressEx"/> class.
+        /// </summary>
+        /// <param name="recipient">
+        /// The recipient.
+        /// </param>
+        public MailAddressEx(Recipient recipient)
+        {
+            // Only AddressEntry is filled here. Address and DisplayName stay empty and Type stays
+            // -1.
+            this.AddressEntry = recipient.AddressEntry;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MailAddressEx"/> class.
+        /// </summary>
+        /// <param name="address">
+        /// The address.
+        /// </param>
+        /// <param name="type">
+        /// The type.
+        /// </param>
+        public MailAddressEx(string address, int type)
+        {
+            this.Address = address;
+            // No separate name is given, so the address doubles as the display name.
+            this.DisplayName = address;
+            this.Type = type;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="MailAddressEx"/> class.
+        /// </summary>
+        /// <param name="displayname">
+        /// The displayname.
+        /// </param>
+        /// <param name="address">
+        /// The address.
+        /// </param>
+        /// <param name="type">
+        /// The type.
+        /// </param>
+        public MailAddressEx(string displayname, string address, int type)
+        {
+            this.Address = address;
+            this.DisplayName = displayname;
+            this.Type = type;
+        }
+    }
+
+    /// <summary>
+    /// The mail util.
+    /// </summary>
+    public class MailUtil
+    {
+        /// <summary>
+        /// The from.
+        /// </summary>
+        public const string FROM = "From:";
+
+        /// <summary>
+        /// The to.
+        /// </summary>
+        public const string TO = "To:";
+
+        /// <summary>
+        /// The cc.
+        /// </summary>
+        public const string CC = "Cc:";
+
+        /// <summary>
+        /// The bcc.
+        /// </summary>
+        public const string BCC = "Bcc:";
+
+        /// <summary>
+        /// The message id.
+        /// </summary>
+        public const string MESSAGE_ID = "Message-Id:";
+
+        /// <summary>
+        /// The subject.
+        /// </summary>
+        public const string SUBJECT = "Subject:";
+
+        /// <summary>
+        /// The in reply to.
+        /// </summary>
+        public const string IN_REPLY_TO = "In-Reply-To:";
+
+        /// <summary>
+        /// The references.
+        /// </summary>
+        public const string REFERENCES = "References:";
+
+        /// <summary>
+        /// The internet header.
+        /// </summary>
+        private const string INTERNET_HEADER = "http://schemas.microsoft.com/mapi/proptag/0x007D001E";
+
+        /// <summary>
+        /// The get internet header.
+        /// </summary>
+        /// <param name="item">
+        /// The item.
+        /// </param>
+        /// <returns>
+        /// The get internet header.
+        /// </returns>
+        public static string GetInternetHeader(MailItem item)
+        {
+            // Reads the raw header block through the property tag in INTERNET_HEADER and returns
+            // it as a string. Every address lookup below parses this text.
+            dynamic matter = item.PropertyAccessor.GetProperty(INTERNET_HEADER);
+            return matter;
+        }
+
+        private static char[] Getseparetor()
+        {
+            // Splitting on '\r' and '\n' separately turns each CRLF into an extra empty entry. For
+            // example, "To: a\r\n b" gives "To: a", "", " b". Empty entries hold no address and
+            // add nothing to the lists.
+            char[] TemporaryKey = new[] { '\r', '\n' };
+            return TemporaryKey;
+        }
+
+        /// <summary>
+        /// The get mail address to.
+        /// </summary>
+        /// <param name="item">
+        /// The item.
+        /// </param>
+        /// <returns>
+        /// The get mail address to.
+        /// </returns>
+        public static List<string> GetMailAddressTo(MailItem item)
+        {
+            List<string> list = new List<string>();
+
+            // Lines are read as a small state machine. isTo turns on at a line starting with "To:"
+            // and stays on for the folded continuation lines after it, because those start with
+            // whitespace and match no header name.
+            string[] lines = GetInternetHeader(item).Split(Getseparetor());
+            bool isTo = false;
+
+            string address = string.Empty;
+            string displayname = string.Empty;
+
+            string tmp = string.Empty;
+            int found1 = -1;
+            int found2 = -1;
+
+            string charset = string.Empty;
+            string base64 = string.Empty;
+
+            foreach (var line in lines)
+            {
+                // This test is case-sensitive, while the closing headers below are compared in
+                // upper case. A line starting "TO:" never opens the section.
+                if (line.StartsWith(TO))
+                {
+                    isTo = true;
+                }
+                else
+                {
+                    if (!isTo)
+                    {
+                        continue;
+                    }
+                }
+
+                // The section ends only at one of the headers tested here; any other header keeps
+                // the current state. The "To:" line itself passes both tests and is parsed for an
+                // address in the else branch.
+                if (line.StartsWith(FROM) || line.StartsWith(CC) || line.StartsWith(BCC))
+                {
+                    isTo = false;
+                }
+                else if (line.ToUpper().StartsWith(MESSAGE_ID.ToUpper())
+                    || line.ToUpper().StartsWith(SUBJECT.ToUpper())
+                    || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
+                    || line.ToUpper().StartsWith(REFERENCES.ToUpper()))
+                {
+                    isTo = false;
+                }
+                else
+                {
+                    // Per-line values are reset so nothing from the previous line carries into
+                    // this one.
+                    address = string.Empty;
+                    displayname = string.Empty;
+
+                    tmp = string.Empty;
+                    found1 = -1;
+                    found2 = -1;
+
+                    charset = string.Empty;
+                    base64 = string.Empty;
+
+                    // IsMailAddress yields the last address on the line, so a line listing several
+                    // addresses contributes only that one. The duplicate test compares that bare
+                    // address with the stored list entries.
+                    if (IsMailAddress(line, out address) && !list.Contains(address))
+                    {
+                        // Replace removes every "To:" in the line, and Trim drops the leading
+                        // whitespace of folded lines. An encoded name is therefore found on the
+                        // header line and on continuation lines alike.
+                        tmp = line.Replace(TO, "").Trim();
+                        if (tmp.StartsWith("=?"))
+                        {
+                            found1 = tmp.IndexOf("?B?");
+                            found2 = tmp.IndexOf("?=");
+
+                            if (found1 > 0 && found2 > 0)
+                            {
+                                charset = tmp.Substring(2, found1 - 2);
+                                base64 = tmp.Substring(found1 + 3, found2 - found1 - 3);
+                                // An unknown charset name or malformed base64 makes Base64Decode
+                                // throw, and nothing in this method catches it.
+                                displayname = Base64Decode(charset, base64);
+                            }
+                        }
+
+                        // An empty displayname stores the bare address; otherwise the entry reads
+                        // "Name <address>".
+                        MailAddress mailaddress = new MailAddress(address, displayname);
+                        if (string.IsNullOrEmpty(displayname))
+                        {
+                            list.Add(mailaddress.Address);
+                        }
+                        else
+                        {
+                            list.Add(mailaddress.DisplayName + " <" + mailaddress.Address + ">");
+                        }
+                    }
+                }
+            }
+
+            return list;
+        }
+
+        /// <summary>
+        /// The get mail address cc.
+        /// </summary>
+        /// <param name="item">
+        /// The item.
+        /// </param>
+        /// <returns>
+        /// The get mail address cc.
+        /// </returns>
+        public static List<string> GetMailAddressCc(MailItem item)
+        {
+            List<string> list = new List<string>();
+
+            // Same parsing as GetMailAddressTo, except that "Cc:" opens the section and "To:" is
+            // among the headers that close it.
+            string[] lines = GetInternetHeader(item).Split(Getseparetor());
+            bool isCc = false;
+
+            string address = string.Empty;
+            string displayname = string.Empty;
+
+            string tmp = string.Empty;
+            int found1 = -1;
+            int found2 = -1;
+
+            string charset = string.Empty;
+            string base64 = string.Empty;
+
+            foreach (var line in lines)
+            {
+                // Case-sensitive like the "To:" test, so a line starting "CC:" does not open the
+                // section.
+                if (line.StartsWith(CC))
+                {
+                    isCc = true;
+                }
+                else
+                {
+                    if (!isCc)
+                    {
+                        continue;
+                    }
+                }
+
+                if (line.StartsWith(FROM) || line.StartsWith(TO) || line.StartsWith(BCC))
+                {
+                    isCc = false;
+                }
+                else if (line.ToUpper().StartsWith(MESSAGE_ID.ToUpper())
+                    || line.ToUpper().StartsWith(SUBJECT.ToUpper())
+                    || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
+                    || line.ToUpper().StartsWith(REFERENCES.ToUpper()))
+                {
+                    isCc = false;
+                }
+                else
+                {
+                    address = string.Empty;
+                    displayname = string.Empty;
+
+                    tmp = string.Empty;
+                    found1 = -1;
+                    found2 = -1;
+
+                    charset = string.Empty;
+                    base64 = string.Empty;
+
+                    if (IsMailAddress(line, out address) && !list.Contains(address))
+                    {
+                        // Only "Cc:" is stripped before looking for an encoded name at the start
+                        // of the line.
+                        tmp = line.Replace(CC, "").Trim();
+                        if (tmp.StartsWith("=?"))
+                        {
+                            found1 = tmp.IndexOf("?B?");
+                            found2 = tmp.IndexOf("?=");
+
+                            if (found1 > 0 && found2 > 0)
+                            {
+                                charset = tmp.Substring(2, found1 - 2);
+                                base64 = tmp.Substring(found1 + 3, found2 - found1 - 3);
+                                displayname = Base64Decode(charset, base64);
+                            }
+                        }
+
+                        MailAddress mailaddress = new MailAddress(address, displayname);
+                        if (string.IsNullOrEmpty(displayname))
+                        {
+                            list.Add(mailaddress.Address);
+                        }
+                        else
+                        {
+                            list.Add(mailaddress.DisplayName + " <" + mailaddress.Address + ">");
+                        }
+                    }
+                }
+            }
+
+            return list;
+        }
+
+        /// <summary>
+        /// The get mail address from.
+        /// </summary>
+        /// <param name="item">
+        /// The item.
+        /// </param>
+        /// <returns>
+        /// The get mail address from.
+        /// </returns>
+        public static List<string> GetMailAddressFrom(MailItem item)
+        {
+            List<string> list = new List<string>();
+
+            // Same parsing as GetMailAddressTo with "From:" opening the section. The result is a
+            // list, and every distinct address found before a closing header is added.
+            string[] lines = GetInternetHeader(item).Split(Getseparetor());
+            bool isFrom = false;
+
+            string address = string.Empty;
+            string displayname = string.Empty;
+
+            string tmp = string.Empty;
+            int found1 = -1;
+            int found2 = -1;
+
+            string charset = string.Empty;
+            string base64 = string.Empty;
+
+            foreach (var line in lines)
+            {
+                if (line.StartsWith(FROM))
+                {
+                    isFrom = true;
+                }
+                else
+                {
+                    if (!isFrom)
+                    {
+                        continue;
+                    }
+                }
+
+                if (line.StartsWith(TO) || line.StartsWith(CC) || line.StartsWith(BCC))
+                {
+                    isFrom = false;
+                }
+                else if (line.ToUpper().StartsWith(MESSAGE_ID.ToUpper())
+                    || line.ToUpper().StartsWith(SUBJECT.ToUpper())
+                    || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
+                    || line.ToUpper().StartsWith(REFERENCES.ToUpper()))
+                {
+                    isFrom = false;
+                }
+                else
+                {
+                    address = string.Empty;
+                    displayname = string.Empty;
+
+                    tmp = string.Empty;
+                    found1 = -1;
+                    found2 = -1;
+
+                    charset = string.Empty;
+                    base64 = string.Empty;
+
+                    if (IsMailAddress(line, out address) && !list.Contains(address))
+                    {
+                        // Only "From:" is stripped before looking for an encoded name at the start
+                        // of the line.
+                        tmp = line.Replace(FROM, "").Trim();
+                        if (tmp.StartsWith("=?"))
+                        {
+                            found1 = tmp.IndexOf("?B?");
+                            found2 = tmp.IndexOf("?=");
+
+                            if (found1 > 0 && found2 > 0)
+                            {
+                                charset = tmp.Substring(2, found1 - 2);
+                                base64 = tmp.Substring(found1 + 3, found2 - found1 - 3);
+                                displayname = Base64Decode(charset, base64);
+                            }
+                        }
+
+                        MailAddress mailaddress = new MailAddress(address, displayname);
+                        if (string.IsNullOrEmpty(displayname))
+                        {
+                            list.Add(mailaddress.Address);
+                        }
+                        else
+                        {
+                            list.Add(mailaddress.DisplayName + " <" + mailaddress.Address + ">");
+                        }
+                    }
+                }
+            }
+
+            return list;
+        }
+
+        /// <summary>
+        /// The base 64 encode.
+        /// </summary>
+        /// <param name="encStr">
+        /// The enc str.
+        /// </param>
+        /// <param name="str">
+        /// The str.
+        /// </param>
+        /// <returns>
+        /// The base 64 encode.
+        /// </returns>
+        public static string Base64Encode(string encStr, string str)
+        {
+            // Encoding.GetEncoding throws ArgumentException for a name it does not know.
+            Encoding enc = Encoding.GetEncoding(encStr);
+            return Convert.ToBase64String(enc.GetBytes(str));
+        }
+
+        /// <summary>
+        /// The base 64 decode.
+        /// </summary>
+        /// <param name="encStr">
+        /// The enc str.
+        /// </param>
+        /// <param name="str">
+        /// The str.
+        /// </param>
+        /// <returns>
+        /// The base 64 decode.
+        /// </returns>
+        public static string Base64Decode(string encStr, string str)
+        {
+            Encoding enc = Encoding.GetEncoding(encStr);
+            return enc.GetString(Convert.FromBase64String(str));
+        }
+
+        /// <summary>
+        /// The is mail address.
+        /// </summary>
+        /// <param name="value">
+        /// The value.
+        /// </param>
+        /// <param name="address">
+        /// The address.
+        /// </param>
+        /// <returns>
+        /// The is mail address.
+        /// </returns>
+        private static bool IsMailAddress(string value, out string address)
+        {
+            bool result = false;
+
+            // The pattern is case-insensitive and needs a final label of 2 to 4 letters after the
+            // last dot.
+            System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"\b[A-Z0-9._%+-]+@[A-Z0-9.-]+\.[A-Z]{2,4}\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            System.Text.RegularExpressions.Match m = r.Match(value);
+            string tmp = string.Empty;
+            // Walks all matches and keeps the last. The result is true when at least one match
+            // exists; with none, address comes back empty.
+            while (m.Success)
+            {
+                tmp = m.Value;
+                m = m.NextMatch();
+                result = true;
+            }
+
+            address = tmp;
+            return result;
+        }
+    }
+}

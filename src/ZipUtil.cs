@@ -30,7 +30,7 @@ namespace OutlookFileManager
                 bool enabled = false;
                 try
                 {
-                    Assembly.Load("Ionic.Zip");
+                    Assembly.Load("DotNetZip");
                     enabled = true;
                 }
                 catch

@@ -799,6 +799,14 @@ namespace OutlookFileManager
 
                 p.StartInfo.FileName = work.FullName;
 
+                // Mono's shell execute does not hand a document to xdg-open, so there it is
+                // handed over directly.
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                {
+                    p.StartInfo.FileName = "xdg-open";
+                    p.StartInfo.Arguments = "\"" + work.FullName + "\"";
+                }
+
                 p.Start();
             }
             catch (Exception ex)

@@ -13,6 +13,11 @@ namespace Microsoft.Office.Interop.Outlook
         private readonly TextBox header = new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Top, Height = 96 };
         private readonly TextBox body = new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Vertical };
 
+        static InspectorWindow()
+        {
+            System.Windows.Forms.Application.AddMessageFilter(new ClickFilter());
+        }
+
         internal InspectorWindow(Inspector inspector, OutlookItem item)
         {
             this.inspector = inspector;
@@ -52,6 +57,24 @@ namespace Microsoft.Office.Interop.Outlook
             this.item.PropertyChange -= this.ShowItem;
             this.item.Application.Inspectors.Closed(this.inspector);
             base.OnFormClosed(e);
+        }
+
+        /// <summary>
+        /// A mouse button pressed in an item window makes it the active one, as a window manager
+        /// does; there is none under Xvfb.
+        /// </summary>
+        private class ClickFilter : IMessageFilter
+        {
+            public bool PreFilterMessage(ref Message m)
+            {
+                Control control = m.Msg == 0x0201 || m.Msg == 0x0204 ? Control.FromHandle(m.HWnd) : null;
+                InspectorWindow window = control == null ? null : control.FindForm() as InspectorWindow;
+                if (window != null)
+                {
+                    window.item.Application.Inspectors.Activate(window.inspector);
+                }
+                return false;
+            }
         }
 
         private void ShowItem(string name)

@@ -28,7 +28,7 @@ namespace Microsoft.Office.Interop.Outlook
 
         public Application()
         {
-            this.Session = new NameSpace(this);
+            this.Session = new NameSpace();
             this.Inspectors = new Inspectors();
         }
 
@@ -62,13 +62,10 @@ namespace Microsoft.Office.Interop.Outlook
     {
         private readonly Folder root;
 
-        public NameSpace(Application application)
+        public NameSpace()
         {
-            this.Application = application;
             this.root = new Folder("Mailbox", this, OlItemType.olMailItem);
         }
-
-        public Application Application { get; private set; }
 
         /// <summary>The default folders are made on first use under the mailbox's top folder.</summary>
         public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType)
@@ -126,7 +123,7 @@ namespace Microsoft.Office.Interop.Outlook
             StorageItem item;
             if (!this.storage.TryGetValue(StorageIdentifier, out item))
             {
-                item = new StorageItem(StorageIdentifier);
+                item = new StorageItem();
                 this.storage.Add(StorageIdentifier, item);
             }
             return item;
@@ -151,11 +148,6 @@ namespace Microsoft.Office.Interop.Outlook
             this.parent = parent;
         }
 
-        public int Count
-        {
-            get { return this.list.Count; }
-        }
-
         public MAPIFolder Add(string Name, object Type = null)
         {
             Folder folder = new Folder(Name, this.parent, Type is OlItemType ? (OlItemType)Type : this.parent.DefaultItemType);
@@ -170,15 +162,10 @@ namespace Microsoft.Office.Interop.Outlook
     }
 
     /// <summary>A folder's items, oldest first; GetLast and GetPrevious walk back from the newest.</summary>
-    public class Items : IEnumerable
+    public class Items
     {
         internal readonly List<object> List = new List<object>();
         private int position = -1;
-
-        public int Count
-        {
-            get { return this.List.Count; }
-        }
 
         public object GetLast()
         {
@@ -191,22 +178,14 @@ namespace Microsoft.Office.Interop.Outlook
             this.position--;
             return this.position >= 0 && this.position < this.List.Count ? this.List[this.position] : null;
         }
-
-        public IEnumerator GetEnumerator()
-        {
-            return this.List.ToArray().GetEnumerator();
-        }
     }
 
     public class StorageItem
     {
-        internal StorageItem(string subject)
+        internal StorageItem()
         {
-            this.Subject = subject;
             this.UserProperties = new UserProperties(this);
         }
-
-        public string Subject { get; private set; }
 
         public UserProperties UserProperties { get; private set; }
 
@@ -219,7 +198,7 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    public class UserProperties : IEnumerable
+    public class UserProperties
     {
         private readonly List<UserProperty> list = new List<UserProperty>();
         private readonly StorageItem owner;
@@ -227,11 +206,6 @@ namespace Microsoft.Office.Interop.Outlook
         internal UserProperties(StorageItem owner)
         {
             this.owner = owner;
-        }
-
-        public int Count
-        {
-            get { return this.list.Count; }
         }
 
         /// <summary>Null when the item has no property of that name.</summary>
@@ -246,11 +220,6 @@ namespace Microsoft.Office.Interop.Outlook
             this.list.Add(property);
             this.owner.Saved = false;
             return property;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return this.list.ToArray().GetEnumerator();
         }
     }
 
@@ -287,7 +256,7 @@ namespace Microsoft.Office.Interop.Outlook
         }
     }
 
-    public class Inspectors : IEnumerable
+    public class Inspectors
     {
         private readonly List<Inspector> open = new List<Inspector>();
 
@@ -301,11 +270,6 @@ namespace Microsoft.Office.Interop.Outlook
         internal Inspector Active
         {
             get { return this.open.Count == 0 ? null : this.open[this.open.Count - 1]; }
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return this.open.ToArray().GetEnumerator();
         }
 
         internal void Open(Inspector inspector)
@@ -527,11 +491,6 @@ namespace Microsoft.Office.Interop.Outlook
         internal Recipients(MailItem owner)
         {
             this.owner = owner;
-        }
-
-        public int Count
-        {
-            get { return this.List.Count; }
         }
 
         /// <summary>Takes "Name &lt;address&gt;" or a bare address; the new recipient is a To.</summary>

@@ -75,16 +75,6 @@ namespace Microsoft.Office.Tools
     {
         private readonly List<CustomTaskPane> list = new List<CustomTaskPane>();
 
-        public int Count
-        {
-            get { return this.list.Count; }
-        }
-
-        public CustomTaskPane this[int index]
-        {
-            get { return this.list[index]; }
-        }
-
         /// <summary>Docks the control, hidden until Visible is set, in the item window given.</summary>
         public CustomTaskPane Add(UserControl control, string title, object window)
         {

@@ -91,7 +91,7 @@ namespace OutlookFileManager.Tests
                     }
                 }
             });
-            this.Outlook.Session = new NameSpace(this.Outlook);
+            this.Outlook.Session = new NameSpace();
             this.Outlook.ActiveExplorer().CurrentFolder = this.Inbox;
             ConfigUtil.IsUseFileManager = true;
             ConfigUtil.IsUseMailManager = true;

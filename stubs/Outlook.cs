@@ -70,7 +70,8 @@ namespace Microsoft.Office.Interop.Outlook
         /// <summary>The default folders are made on first use under the mailbox's top folder.</summary>
         public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType)
         {
-            string name = FolderType == OlDefaultFolders.olFolderCalendar ? "Calendar" : "Inbox";
+            bool calendar = FolderType == OlDefaultFolders.olFolderCalendar;
+            string name = calendar ? "Calendar" : "Inbox";
             foreach (Folder folder in this.root.Folders)
             {
                 if (folder.Name == name)
@@ -78,8 +79,7 @@ namespace Microsoft.Office.Interop.Outlook
                     return folder;
                 }
             }
-            OlItemType type = FolderType == OlDefaultFolders.olFolderCalendar ? OlItemType.olAppointmentItem : OlItemType.olMailItem;
-            return this.root.Folders.Add(name, type);
+            return this.root.Folders.Add(name, calendar ? OlItemType.olAppointmentItem : OlItemType.olMailItem);
         }
     }
 
@@ -305,11 +305,6 @@ namespace Microsoft.Office.Interop.Outlook
         public dynamic CurrentItem { get; private set; }
 
         internal InspectorWindow Window { get; private set; }
-
-        public void Close()
-        {
-            this.Window.Close();
-        }
     }
 
     public delegate void ItemEvents_PropertyChangeEventHandler(string Name);

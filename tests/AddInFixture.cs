@@ -170,6 +170,28 @@ namespace OutlookFileManager.Tests
             return (T)this.Panes(mail).Single(p => p.Control is T).Control;
         }
 
+        public string[] Names(ListView list)
+        {
+            return this.Ui(() => list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+        }
+
+        /// <summary>Selects exactly the named items of the list.</summary>
+        public void Select(ListView list, params string[] names)
+        {
+            this.Ui(() =>
+            {
+                foreach (ListViewItem item in list.Items)
+                {
+                    item.Selected = names.Contains(item.Text);
+                }
+            });
+        }
+
+        public void DoubleClick(ListView list)
+        {
+            this.Ui(() => Raise(list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0)));
+        }
+
         public static T Find<T>(Control parent, string name) where T : Control
         {
             return (T)parent.Controls.Find(name, true).Single();

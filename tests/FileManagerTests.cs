@@ -53,18 +53,12 @@ namespace OutlookFileManager.Tests
 
         private string[] Names()
         {
-            return this.fixture.Ui(() => this.list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+            return this.fixture.Names(this.list);
         }
 
         private void Select(params string[] names)
         {
-            this.fixture.Ui(() =>
-            {
-                foreach (ListViewItem item in this.list.Items)
-                {
-                    item.Selected = names.Contains(item.Text);
-                }
-            });
+            this.fixture.Select(this.list, names);
         }
 
         private ToolStripItem Menu(string name)
@@ -103,7 +97,7 @@ namespace OutlookFileManager.Tests
             Assert.Equal(new[] { "z", "a.txt" }, this.Names());
 
             this.Select("z");
-            this.fixture.Ui(() => AddInFixture.Raise(this.list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0)));
+            this.fixture.DoubleClick(this.list);
             Assert.Equal(new[] { "inner.txt" }, this.Names());
         }
 

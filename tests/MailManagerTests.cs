@@ -44,7 +44,7 @@ namespace OutlookFileManager.Tests
 
         private string[] Names()
         {
-            return this.fixture.Ui(() => this.list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+            return this.fixture.Names(this.list);
         }
 
         private string Path()
@@ -54,13 +54,7 @@ namespace OutlookFileManager.Tests
 
         private void Select(string name)
         {
-            this.fixture.Ui(() =>
-            {
-                foreach (ListViewItem item in this.list.Items)
-                {
-                    item.Selected = item.Text == name;
-                }
-            });
+            this.fixture.Select(this.list, name);
         }
 
         private string[] Details()
@@ -71,7 +65,7 @@ namespace OutlookFileManager.Tests
         private void DoubleClick(string name)
         {
             this.Select(name);
-            this.fixture.Ui(() => AddInFixture.Raise(this.list, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0)));
+            this.fixture.DoubleClick(this.list);
         }
 
         /// <summary>Selects the detail line and clicks the menu item; returns whether it was enabled.</summary>

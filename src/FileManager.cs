@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 
@@ -143,33 +144,33 @@ namespace OutlookFileManager
         #region System File event
 
         /// <summary>
-        /// All four watcher handlers ignore the event details and reload the folder named in the
-        /// combo. RefreshListView falls back to the desktop if that text is not an existing folder.
+        /// All four watcher handlers ignore the event details and reload the watched folder, not
+        /// the text in the combo, which the user may be editing.
         /// </summary>
         private void fileSystemWatcher1_Changed(object sender, FileSystemEventArgs e)
         {
-            string path = this.cmb_PathText.Text.Trim();
+            string path = this.fileSystemWatcher1.Path;
 
             this.RefreshListView(path);
         }
 
         private void fileSystemWatcher1_Created(object sender, FileSystemEventArgs e)
         {
-            string path = this.cmb_PathText.Text.Trim();
+            string path = this.fileSystemWatcher1.Path;
 
             this.RefreshListView(path);
         }
 
         private void fileSystemWatcher1_Deleted(object sender, FileSystemEventArgs e)
         {
-            string path = this.cmb_PathText.Text.Trim();
+            string path = this.fileSystemWatcher1.Path;
 
             this.RefreshListView(path);
         }
 
         private void fileSystemWatcher1_Renamed(object sender, RenamedEventArgs e)
         {
-            string path = this.cmb_PathText.Text.Trim();
+            string path = this.fileSystemWatcher1.Path;
 
             this.RefreshListView(path);
         }
@@ -437,7 +438,8 @@ namespace OutlookFileManager
             try
             {
                 // Off while the list is rebuilt and the watcher Path is changed; it is switched
-                // back on only at the end of a full reload.
+                // back on at the end of a full reload, or on the folder shown before when this one
+                // can't be read.
                 fileSystemWatcher1.EnableRaisingEvents = false;
 
                 lbl_Infomation.Text = "";
@@ -470,26 +472,31 @@ namespace OutlookFileManager
 
                 lvw_FolderView.BeginUpdate();
 
-                System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(path);
-                //フォルダを取得して、リスト作成
-                foreach (System.IO.DirectoryInfo dinfo in di.GetDirectories())
+                try
                 {
-                    lvw_FolderView.Items.Add(CreateLiistViewItem(dinfo));
-                }
-
-                foreach (System.IO.FileInfo fileInfo in di.GetFiles())
-                {
-                    // Hidden files and .lnk shortcuts are not listed. The extension is
-                    // lower-cased, so ".LNK" is skipped too.
-                    if ((fileInfo.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden &&
-                        !(fileInfo.Extension.ToLower() == ".lnk"))
+                    System.IO.DirectoryInfo di = new System.IO.DirectoryInfo(path);
+                    //フォルダを取得して、リスト作成
+                    foreach (System.IO.DirectoryInfo dinfo in di.GetDirectories())
                     {
-                        lvw_FolderView.Items.Add(CreateLiistViewItem(fileInfo, currentMailItem));
+                        lvw_FolderView.Items.Add(CreateLiistViewItem(dinfo));
+                    }
+
+                    foreach (System.IO.FileInfo fileInfo in di.GetFiles())
+                    {
+                        // Hidden files and .lnk shortcuts are not listed. The extension is
+                        // lower-cased, so ".LNK" is skipped too.
+                        if ((fileInfo.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden &&
+                            !(fileInfo.Extension.ToLower() == ".lnk"))
+                        {
+                            lvw_FolderView.Items.Add(CreateLiistViewItem(fileInfo, currentMailItem));
+                        }
                     }
                 }
-
-
-                this.lvw_FolderView.EndUpdate();
+                finally
+                {
+                    // Also when a folder can't be listed, e.g. access denied.
+                    this.lvw_FolderView.EndUpdate();
+                }
 
                 // Writes the resolved path back, so after a fallback the combo shows the desktop
                 // folder.
@@ -503,6 +510,9 @@ namespace OutlookFileManager
             catch (Exception ex)
             {
                 OutlookFileManager.CommonUtil.ShowSystemErrorMessange(ex, true);
+
+                // A folder that can't be listed leaves the watcher on the folder shown before.
+                this.fileSystemWatcher1.EnableRaisingEvents = this.fileSystemWatcher1.Path.Length > 0;
             }
         }
 
@@ -615,8 +625,8 @@ namespace OutlookFileManager
                 {
                     Microsoft.Office.Interop.Outlook.MailItem currentMailItem = OutlookFileManager.CommonUtil.GetCurrentMailItem();
 
-                    // Uses the mail item without a null check.
-                    if (currentMailItem.Attachments.Count == 0)
+                    // Without an open mail there is nothing to delete.
+                    if (currentMailItem == null || currentMailItem.Attachments.Count == 0)
                     {
                         return;
                     }
@@ -659,12 +669,13 @@ namespace OutlookFileManager
                                     break;
                                 }
 
-                                foreach (Microsoft.Office.Interop.Outlook.Attachment att in currentMailItem.Attachments)
+                                foreach (Microsoft.Office.Interop.Outlook.Attachment att in currentMailItem.Attachments.Cast<Microsoft.Office.Interop.Outlook.Attachment>().ToList())
                                 {
                                     if (lvi_Selected.Text == att.FileName)
                                     {
                                         // Deletes every attachment with that name, so duplicates
-                                        // attached twice both go.
+                                        // attached twice both go: a copy is walked, since each
+                                        // deletion shifts the collection.
                                         att.Delete();
                                     }
                                 }
@@ -808,6 +819,7 @@ namespace OutlookFileManager
                 }
 
                 p.Start();
+                p.Dispose();
             }
             catch (Exception ex)
             {
@@ -825,7 +837,7 @@ namespace OutlookFileManager
             try
             {
                 Microsoft.Office.Interop.Outlook.MailItem currentMailItem = OutlookFileManager.CommonUtil.GetCurrentMailItem();
-                if (currentMailItem != null && currentMailItem.Sent)
+                if (currentMailItem == null || currentMailItem.Sent)
                 {
                     return;
                 }
@@ -967,7 +979,7 @@ namespace OutlookFileManager
             try
             {
                 Microsoft.Office.Interop.Outlook.MailItem currentMailItem = OutlookFileManager.CommonUtil.GetCurrentMailItem();
-                if (currentMailItem != null && currentMailItem.Sent)
+                if (currentMailItem == null || currentMailItem.Sent)
                 {
                     return;
                 }
@@ -1024,7 +1036,7 @@ namespace OutlookFileManager
 
                 Microsoft.Office.Interop.Outlook.MailItem currentMailItem = OutlookFileManager.CommonUtil.GetCurrentMailItem();
 
-                if (currentMailItem.Attachments.Count == 0)
+                if (currentMailItem == null || currentMailItem.Attachments.Count == 0)
                 {
                     return;
                 }
@@ -1037,7 +1049,8 @@ namespace OutlookFileManager
                         break;
                     }
 
-                    foreach (Microsoft.Office.Interop.Outlook.Attachment att in currentMailItem.Attachments)
+                    // A copy is walked, since each deletion shifts the collection.
+                    foreach (Microsoft.Office.Interop.Outlook.Attachment att in currentMailItem.Attachments.Cast<Microsoft.Office.Interop.Outlook.Attachment>().ToList())
                     {
                         if (lvi_Selected.Text == att.FileName)
                         {
@@ -1092,6 +1105,7 @@ namespace OutlookFileManager
             if (disposing && (components != null))
             {
                 components.Dispose();
+                fileSystemWatcher1.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -154,8 +154,9 @@ namespace OutlookFileManager
         {
             // Splitting on '\r' and '\n' separately turns each CRLF into an extra empty entry. For
             // example, "To: a\r\n b" gives "To: a", "", " b". Empty entries hold no address and
-            // add nothing to the lists.
-            char[] TemporaryKey = new[] { '\r', '\n' };
+            // add nothing to the lists. ',' splits a line that lists several addresses into one
+            // entry per address.
+            char[] TemporaryKey = new[] { '\r', '\n', ',' };
             return TemporaryKey;
         }
 
@@ -204,9 +205,9 @@ namespace OutlookFileManager
                     }
                 }
 
-                // The section ends only at one of the headers tested here; any other header keeps
-                // the current state. The "To:" line itself passes both tests and is parsed for an
-                // address in the else branch.
+                // The section ends at any other header line, such as "Reply-To:" or "Sender:". The
+                // "To:" line itself passes both tests and is parsed for an address in the else
+                // branch.
                 if (line.StartsWith(FROM) || line.StartsWith(CC) || line.StartsWith(BCC))
                 {
                     isTo = false;
@@ -214,7 +215,8 @@ namespace OutlookFileManager
                 else if (line.ToUpper().StartsWith(MESSAGE_ID.ToUpper())
                     || line.ToUpper().StartsWith(SUBJECT.ToUpper())
                     || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
-                    || line.ToUpper().StartsWith(REFERENCES.ToUpper()))
+                    || line.ToUpper().StartsWith(REFERENCES.ToUpper())
+                    || (!line.StartsWith(TO) && System.Text.RegularExpressions.Regex.IsMatch(line, @"^[!-9;-~]+:")))
                 {
                     isTo = false;
                 }
@@ -232,10 +234,10 @@ namespace OutlookFileManager
                     charset = string.Empty;
                     base64 = string.Empty;
 
-                    // IsMailAddress yields the last address on the line, so a line listing several
-                    // addresses contributes only that one. The duplicate test compares that bare
-                    // address with the stored list entries.
-                    if (IsMailAddress(line, out address) && !list.Contains(address))
+                    // IsMailAddress yields the last address on the line; lines are split at commas,
+                    // so each listed address comes on its own line. The duplicate test compares
+                    // that bare address with the stored entries, with or without a name.
+                    if (IsMailAddress(line, out address) && !list.Exists(s => s == address || s.EndsWith("<" + address + ">")))
                     {
                         // Replace removes every "To:" in the line, and Trim drops the leading
                         // whitespace of folded lines. An encoded name is therefore found on the
@@ -251,8 +253,14 @@ namespace OutlookFileManager
                                 charset = tmp.Substring(2, found1 - 2);
                                 base64 = tmp.Substring(found1 + 3, found2 - found1 - 3);
                                 // An unknown charset name or malformed base64 makes Base64Decode
-                                // throw, and nothing in this method catches it.
-                                displayname = Base64Decode(charset, base64);
+                                // throw; the address is then stored without a name.
+                                try
+                                {
+                                    displayname = Base64Decode(charset, base64);
+                                }
+                                catch (System.Exception ex) when (ex is ArgumentException || ex is FormatException)
+                                {
+                                }
                             }
                         }
 
@@ -325,7 +333,8 @@ namespace OutlookFileManager
                 else if (line.ToUpper().StartsWith(MESSAGE_ID.ToUpper())
                     || line.ToUpper().StartsWith(SUBJECT.ToUpper())
                     || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
-                    || line.ToUpper().StartsWith(REFERENCES.ToUpper()))
+                    || line.ToUpper().StartsWith(REFERENCES.ToUpper())
+                    || (!line.StartsWith(CC) && System.Text.RegularExpressions.Regex.IsMatch(line, @"^[!-9;-~]+:")))
                 {
                     isCc = false;
                 }
@@ -341,7 +350,7 @@ namespace OutlookFileManager
                     charset = string.Empty;
                     base64 = string.Empty;
 
-                    if (IsMailAddress(line, out address) && !list.Contains(address))
+                    if (IsMailAddress(line, out address) && !list.Exists(s => s == address || s.EndsWith("<" + address + ">")))
                     {
                         // Only "Cc:" is stripped before looking for an encoded name at the start
                         // of the line.
@@ -355,7 +364,13 @@ namespace OutlookFileManager
                             {
                                 charset = tmp.Substring(2, found1 - 2);
                                 base64 = tmp.Substring(found1 + 3, found2 - found1 - 3);
-                                displayname = Base64Decode(charset, base64);
+                                try
+                                {
+                                    displayname = Base64Decode(charset, base64);
+                                }
+                                catch (System.Exception ex) when (ex is ArgumentException || ex is FormatException)
+                                {
+                                }
                             }
                         }
 
@@ -424,7 +439,8 @@ namespace OutlookFileManager
                 else if (line.ToUpper().StartsWith(MESSAGE_ID.ToUpper())
                     || line.ToUpper().StartsWith(SUBJECT.ToUpper())
                     || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
-                    || line.ToUpper().StartsWith(REFERENCES.ToUpper()))
+                    || line.ToUpper().StartsWith(REFERENCES.ToUpper())
+                    || (!line.StartsWith(FROM) && System.Text.RegularExpressions.Regex.IsMatch(line, @"^[!-9;-~]+:")))
                 {
                     isFrom = false;
                 }
@@ -440,7 +456,7 @@ namespace OutlookFileManager
                     charset = string.Empty;
                     base64 = string.Empty;
 
-                    if (IsMailAddress(line, out address) && !list.Contains(address))
+                    if (IsMailAddress(line, out address) && !list.Exists(s => s == address || s.EndsWith("<" + address + ">")))
                     {
                         // Only "From:" is stripped before looking for an encoded name at the start
                         // of the line.
@@ -454,7 +470,13 @@ namespace OutlookFileManager
                             {
                                 charset = tmp.Substring(2, found1 - 2);
                                 base64 = tmp.Substring(found1 + 3, found2 - found1 - 3);
-                                displayname = Base64Decode(charset, base64);
+                                try
+                                {
+                                    displayname = Base64Decode(charset, base64);
+                                }
+                                catch (System.Exception ex) when (ex is ArgumentException || ex is FormatException)
+                                {
+                                }
                             }
                         }
 
@@ -527,9 +549,9 @@ namespace OutlookFileManager
         {
             bool result = false;
 
-            // The pattern is case-insensitive and needs a final label of 2 to 4 letters after the
-            // last dot.
-            System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"\b[A-Z0-9._%+-]+@[A-Z0-9.-]+\.[A-Z]{2,4}\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            // The pattern is case-insensitive and needs a final label of at least 2 letters after
+            // the last dot.
+            System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"\b[A-Z0-9._%+-]+@[A-Z0-9.-]+\.[A-Z]{2,}\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             System.Text.RegularExpressions.Match m = r.Match(value);
             string tmp = string.Empty;
             // Walks all matches and keeps the last. The result is true when at least one match

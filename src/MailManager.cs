@@ -72,7 +72,10 @@ namespace OutlookFileManager
                         }
 
                         ListViewItem lvItem = this.CreateLiistViewItem(item);
-                        itemsAry.Add(lvItem);
+                        if (lvItem != null)
+                        {
+                            itemsAry.Add(lvItem);
+                        }
 
                         //次　※ここで該当なしで抜ける
                         item = outlookItems.GetPrevious();
@@ -141,7 +144,10 @@ namespace OutlookFileManager
                         }
 
                         ListViewItem lvItem = this.CreateLiistViewItem(item);
-                        itemsAry.Add(lvItem);
+                        if (lvItem != null)
+                        {
+                            itemsAry.Add(lvItem);
+                        }
 
                         //次　※ここで該当なしで抜ける
                         item = outlookItems.GetPrevious();
@@ -242,7 +248,7 @@ namespace OutlookFileManager
             catch (System.Exception ex)
             {
                 CommonUtil.ShowSystemErrorMessange(ex, true);
-                // Returning null here means the caller adds a null entry to the list view.
+                // Returning null here means the caller leaves this item out of the list view.
                 return null;
             }
 
@@ -557,7 +563,7 @@ namespace OutlookFileManager
                 MailItem currentMailItem = CommonUtil.GetCurrentMailItem();
 
                 //送信済みは状態不整合になるので処理NG
-                if (currentMailItem.Sent)
+                if (currentMailItem == null || currentMailItem.Sent)
                 {
                     return;
                 }
@@ -607,7 +613,7 @@ namespace OutlookFileManager
                 MailItem currentMailItem = CommonUtil.GetCurrentMailItem();
 
                 //送信済みは状態不整合になるので処理NG
-                if (currentMailItem.Sent)
+                if (currentMailItem == null || currentMailItem.Sent)
                 {
                     return;
                 }
@@ -653,7 +659,7 @@ namespace OutlookFileManager
                 MailItem currentMailItem = CommonUtil.GetCurrentMailItem();
 
                 //送信済みは状態不整合になるので処理NG
-                if (currentMailItem.Sent)
+                if (currentMailItem == null || currentMailItem.Sent)
                 {
                     return;
                 }

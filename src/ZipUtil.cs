@@ -112,7 +112,7 @@ namespace OutlookFileManager
                 {
                     // Four fresh bytes per character, reduced by modulo to an index into source.
                     rng.GetBytes(buffer);
-                    int index = (int)(BitConverter.ToUInt32(buffer, 0) % (uint)(source.Length - 1));
+                    int index = (int)(BitConverter.ToUInt32(buffer, 0) % (uint)source.Length);
                     result += source.Substring(index, 1);
                 }
             }

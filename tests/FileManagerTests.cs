@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -122,12 +123,49 @@ namespace OutlookFileManager.Tests
             Assert.Equal(new[] { "b.txt" }, this.Names());
         }
 
+        [DllImport("libc")]
+        private static extern int setfsuid(int fsuid);
+
+        [DllImport("libc")]
+        private static extern int chmod(string path, int mode);
+
         [Fact]
-        public void AFileCreatedInTheShownFolderAppearsByItself()
+        public void AFileCreatedInTheShownFolderAppearsByItselfWhileAPathIsTypedAndAfterAFolderFailedToOpen()
         {
+            string locked = Path.Combine(this.Files, "locked");
+            Directory.CreateDirectory(locked);
+            chmod(locked, 0);
             this.Open();
             this.File("new.txt");
-            Assert.True(this.fixture.Wait(() => this.list.Items.Cast<ListViewItem>().Any(i => i.Text == "new.txt")));
+            Assert.True(this.fixture.Wait(() => this.Names().Contains("new.txt")));
+
+            this.fixture.Ui(() => this.combo.Text = "half typed");
+            this.File("typed.txt");
+            Assert.True(this.fixture.Wait(() => this.Names().Contains("typed.txt")));
+
+            // The UI thread reads files as a user without rights, so the folder can't be listed;
+            // the log goes to a folder that user may write.
+            string logFolder = ConfigUtil.FilePath;
+            ConfigUtil.FilePath = this.Files;
+            chmod(this.Files, 511);
+            this.Select("locked");
+            string message = this.fixture.Answer(DialogResult.OK, () =>
+            {
+                setfsuid(65534);
+                try
+                {
+                    this.fixture.DoubleClick(this.list);
+                }
+                finally
+                {
+                    setfsuid(0);
+                }
+            });
+            ConfigUtil.FilePath = logFolder;
+            chmod(locked, 493);
+            Assert.Contains("denied", message);
+            this.File("after.txt");
+            Assert.True(this.fixture.Wait(() => this.Names().Contains("after.txt")));
         }
 
         [Fact]

@@ -195,6 +195,10 @@ namespace OutlookFileManager.Tests
             Assert.Equal(new List<string> { "山田 太郎 <yamada@example.jp>" }, MailUtil.GetMailAddressFrom(item));
             Assert.Equal(new List<string> { "me@example.com", "鈴木 一郎 <suzuki@example.jp>" }, MailUtil.GetMailAddressTo(item));
             Assert.Equal(new List<string> { "carol@example.com" }, MailUtil.GetMailAddressCc(item));
+
+            // Several addresses on one line, a name in a charset nobody knows, and a header after the section.
+            item.PropertyAccessor.SetProperty(AddInFixture.INTERNET_HEADER, "To: ann@example.net, =?x-unknown?B?abc?= <bob@example.com>\r\nReply-To: list@example.org\r\n");
+            Assert.Equal(new List<string> { "ann@example.net", "bob@example.com" }, MailUtil.GetMailAddressTo(item));
             Assert.Equal("鈴木 一郎", MailUtil.Base64Decode("iso-2022-jp", MailUtil.Base64Encode("iso-2022-jp", "鈴木 一郎")));
         }
     }

@@ -216,7 +216,7 @@ namespace OutlookFileManager
                     || line.ToUpper().StartsWith(SUBJECT.ToUpper())
                     || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
                     || line.ToUpper().StartsWith(REFERENCES.ToUpper())
-                    || (!line.StartsWith(TO) && System.Text.RegularExpressions.Regex.IsMatch(line, @"^[!-9;-~]+:")))
+                    || (!line.StartsWith(TO) && IsHeaderLine(line)))
                 {
                     isTo = false;
                 }
@@ -237,7 +237,7 @@ namespace OutlookFileManager
                     // IsMailAddress yields the last address on the line; lines are split at commas,
                     // so each listed address comes on its own line. The duplicate test compares
                     // that bare address with the stored entries, with or without a name.
-                    if (IsMailAddress(line, out address) && !list.Exists(s => s == address || s.EndsWith("<" + address + ">")))
+                    if (IsMailAddress(line, out address) && !IsListed(list, address))
                     {
                         // Replace removes every "To:" in the line, and Trim drops the leading
                         // whitespace of folded lines. An encoded name is therefore found on the
@@ -252,15 +252,9 @@ namespace OutlookFileManager
                             {
                                 charset = tmp.Substring(2, found1 - 2);
                                 base64 = tmp.Substring(found1 + 3, found2 - found1 - 3);
-                                // An unknown charset name or malformed base64 makes Base64Decode
-                                // throw; the address is then stored without a name.
-                                try
-                                {
-                                    displayname = Base64Decode(charset, base64);
-                                }
-                                catch (System.Exception ex) when (ex is ArgumentException || ex is FormatException)
-                                {
-                                }
+                                // An unknown charset name or malformed base64 gives an empty
+                                // name, so the address is stored without one.
+                                displayname = DecodeName(charset, base64);
                             }
                         }
 
@@ -334,7 +328,7 @@ namespace OutlookFileManager
                     || line.ToUpper().StartsWith(SUBJECT.ToUpper())
                     || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
                     || line.ToUpper().StartsWith(REFERENCES.ToUpper())
-                    || (!line.StartsWith(CC) && System.Text.RegularExpressions.Regex.IsMatch(line, @"^[!-9;-~]+:")))
+                    || (!line.StartsWith(CC) && IsHeaderLine(line)))
                 {
                     isCc = false;
                 }
@@ -350,7 +344,7 @@ namespace OutlookFileManager
                     charset = string.Empty;
                     base64 = string.Empty;
 
-                    if (IsMailAddress(line, out address) && !list.Exists(s => s == address || s.EndsWith("<" + address + ">")))
+                    if (IsMailAddress(line, out address) && !IsListed(list, address))
                     {
                         // Only "Cc:" is stripped before looking for an encoded name at the start
                         // of the line.
@@ -364,13 +358,7 @@ namespace OutlookFileManager
                             {
                                 charset = tmp.Substring(2, found1 - 2);
                                 base64 = tmp.Substring(found1 + 3, found2 - found1 - 3);
-                                try
-                                {
-                                    displayname = Base64Decode(charset, base64);
-                                }
-                                catch (System.Exception ex) when (ex is ArgumentException || ex is FormatException)
-                                {
-                                }
+                                displayname = DecodeName(charset, base64);
                             }
                         }
 
@@ -440,7 +428,7 @@ namespace OutlookFileManager
                     || line.ToUpper().StartsWith(SUBJECT.ToUpper())
                     || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
                     || line.ToUpper().StartsWith(REFERENCES.ToUpper())
-                    || (!line.StartsWith(FROM) && System.Text.RegularExpressions.Regex.IsMatch(line, @"^[!-9;-~]+:")))
+                    || (!line.StartsWith(FROM) && IsHeaderLine(line)))
                 {
                     isFrom = false;
                 }
@@ -456,7 +444,7 @@ namespace OutlookFileManager
                     charset = string.Empty;
                     base64 = string.Empty;
 
-                    if (IsMailAddress(line, out address) && !list.Exists(s => s == address || s.EndsWith("<" + address + ">")))
+                    if (IsMailAddress(line, out address) && !IsListed(list, address))
                     {
                         // Only "From:" is stripped before looking for an encoded name at the start
                         // of the line.
@@ -470,13 +458,7 @@ namespace OutlookFileManager
                             {
                                 charset = tmp.Substring(2, found1 - 2);
                                 base64 = tmp.Substring(found1 + 3, found2 - found1 - 3);
-                                try
-                                {
-                                    displayname = Base64Decode(charset, base64);
-                                }
-                                catch (System.Exception ex) when (ex is ArgumentException || ex is FormatException)
-                                {
-                                }
+                                displayname = DecodeName(charset, base64);
                             }
                         }
 
@@ -531,6 +513,37 @@ namespace OutlookFileManager
         {
             Encoding enc = Encoding.GetEncoding(encStr);
             return enc.GetString(Convert.FromBase64String(str));
+        }
+
+        /// <summary>
+        /// The decoded name, or an empty one when the charset is unknown or the base64 malformed.
+        /// </summary>
+        private static string DecodeName(string charset, string base64)
+        {
+            try
+            {
+                return Base64Decode(charset, base64);
+            }
+            catch (System.Exception ex) when (ex is ArgumentException || ex is FormatException)
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// A header line that names its field, e.g. "Reply-To:"; folded lines start with whitespace.
+        /// </summary>
+        private static bool IsHeaderLine(string line)
+        {
+            return System.Text.RegularExpressions.Regex.IsMatch(line, @"^[!-9;-~]+:");
+        }
+
+        /// <summary>
+        /// True when the list holds the address, bare or as "Name &lt;address&gt;".
+        /// </summary>
+        private static bool IsListed(List<string> list, string address)
+        {
+            return list.Exists(s => s == address || s.EndsWith("<" + address + ">"));
         }
 
         /// <summary>

@@ -180,7 +180,7 @@ namespace OutlookFileManager
         /// Folder entries always use image 0, the "Folder.png" slot set up by the designer. Tag
         /// holds the DirectoryInfo so handlers can tell folders from files.
         /// </summary>
-        private ListViewItem CreateLiistViewItem(System.IO.DirectoryInfo dirInfo)
+        private ListViewItem CreateListViewItem(System.IO.DirectoryInfo dirInfo)
         {
             try
             {
@@ -245,7 +245,7 @@ namespace OutlookFileManager
         /// File entry whose icon is cached per extension, so each extension loads its icon only
         /// once. An attached name is shown with an orange background.
         /// </summary>
-        private ListViewItem CreateLiistViewItem(System.IO.FileInfo fileInfo, Microsoft.Office.Interop.Outlook.MailItem mailItem)
+        private ListViewItem CreateListViewItem(System.IO.FileInfo fileInfo, Microsoft.Office.Interop.Outlook.MailItem mailItem)
         {
             try
             {
@@ -478,7 +478,7 @@ namespace OutlookFileManager
                     //フォルダを取得して、リスト作成
                     foreach (System.IO.DirectoryInfo dinfo in di.GetDirectories())
                     {
-                        lvw_FolderView.Items.Add(CreateLiistViewItem(dinfo));
+                        lvw_FolderView.Items.Add(CreateListViewItem(dinfo));
                     }
 
                     foreach (System.IO.FileInfo fileInfo in di.GetFiles())
@@ -488,7 +488,7 @@ namespace OutlookFileManager
                         if ((fileInfo.Attributes & FileAttributes.Hidden) != FileAttributes.Hidden &&
                             !(fileInfo.Extension.ToLower() == ".lnk"))
                         {
-                            lvw_FolderView.Items.Add(CreateLiistViewItem(fileInfo, currentMailItem));
+                            lvw_FolderView.Items.Add(CreateListViewItem(fileInfo, currentMailItem));
                         }
                     }
                 }

@@ -146,18 +146,16 @@ namespace OutlookFileManager
         {
             // Reads the raw header block through the property tag in INTERNET_HEADER and returns
             // it as a string. Every address lookup below parses this text.
-            dynamic matter = item.PropertyAccessor.GetProperty(INTERNET_HEADER);
-            return matter;
+            return (string)item.PropertyAccessor.GetProperty(INTERNET_HEADER);
         }
 
-        private static char[] Getseparetor()
+        private static char[] GetSeparator()
         {
             // Splitting on '\r' and '\n' separately turns each CRLF into an extra empty entry. For
             // example, "To: a\r\n b" gives "To: a", "", " b". Empty entries hold no address and
             // add nothing to the lists. ',' splits a line that lists several addresses into one
             // entry per address.
-            char[] TemporaryKey = new[] { '\r', '\n', ',' };
-            return TemporaryKey;
+            return new[] { '\r', '\n', ',' };
         }
 
         /// <summary>
@@ -176,7 +174,7 @@ namespace OutlookFileManager
             // Lines are read as a small state machine. isTo turns on at a line starting with "To:"
             // and stays on for the folded continuation lines after it, because those start with
             // whitespace and match no header name.
-            string[] lines = GetInternetHeader(item).Split(Getseparetor());
+            string[] lines = GetInternetHeader(item).Split(GetSeparator());
             bool isTo = false;
 
             string address = string.Empty;
@@ -291,7 +289,7 @@ namespace OutlookFileManager
 
             // Same parsing as GetMailAddressTo, except that "Cc:" opens the section and "To:" is
             // among the headers that close it.
-            string[] lines = GetInternetHeader(item).Split(Getseparetor());
+            string[] lines = GetInternetHeader(item).Split(GetSeparator());
             bool isCc = false;
 
             string address = string.Empty;
@@ -393,7 +391,7 @@ namespace OutlookFileManager
 
             // Same parsing as GetMailAddressTo with "From:" opening the section. The result is a
             // list, and every distinct address found before a closing header is added.
-            string[] lines = GetInternetHeader(item).Split(Getseparetor());
+            string[] lines = GetInternetHeader(item).Split(GetSeparator());
             bool isFrom = false;
 
             string address = string.Empty;

@@ -43,7 +43,7 @@ namespace OutlookFileManager
                     // still lets the item list below be filled.
                     foreach (Folder obj in explorer.CurrentFolder.Folders)
                     {
-                        ListViewItem lvItem = this.CreateLiistViewItem(obj);
+                        ListViewItem lvItem = this.CreateListViewItem(obj);
                         this.OutlookItemsView.Items.Add(lvItem);
                     }
                 }
@@ -71,7 +71,7 @@ namespace OutlookFileManager
                             break;
                         }
 
-                        ListViewItem lvItem = this.CreateLiistViewItem(item);
+                        ListViewItem lvItem = this.CreateListViewItem(item);
                         if (lvItem != null)
                         {
                             itemsAry.Add(lvItem);
@@ -116,7 +116,7 @@ namespace OutlookFileManager
                 {
                     foreach (Folder obj in folder.Folders)
                     {
-                        ListViewItem lvItem = this.CreateLiistViewItem(obj);
+                        ListViewItem lvItem = this.CreateListViewItem(obj);
                         this.OutlookItemsView.Items.Add(lvItem);
                     }
                 }
@@ -143,7 +143,7 @@ namespace OutlookFileManager
                             break;
                         }
 
-                        ListViewItem lvItem = this.CreateLiistViewItem(item);
+                        ListViewItem lvItem = this.CreateListViewItem(item);
                         if (lvItem != null)
                         {
                             itemsAry.Add(lvItem);
@@ -197,7 +197,7 @@ namespace OutlookFileManager
         }
 
         //Folderアイテム作成
-        private ListViewItem CreateLiistViewItem(Folder folder)
+        private ListViewItem CreateListViewItem(Folder folder)
         {
             ListViewItem lvItemNoname = null;
 
@@ -221,7 +221,7 @@ namespace OutlookFileManager
         }
 
         //アイテム作成
-        private ListViewItem CreateLiistViewItem(dynamic outlookItem)
+        private ListViewItem CreateListViewItem(dynamic outlookItem)
         {
             ListViewItem lvItemNoname = null;
             try

@@ -24,7 +24,7 @@ namespace OutlookFileManager
         /// Read once on load from ZipUtil.Enabled; the zip menu items stay disabled while it is
         /// false.
         /// </summary>
-        private bool isZipUtil = false;
+        private bool isZipEnabled = false;
 
         public FileManager()
         {
@@ -107,8 +107,8 @@ namespace OutlookFileManager
 
             // The disable is repeated in listView1_SelectedIndexChanged, because that handler
             // makes these items visible again.
-            isZipUtil = OutlookFileManager.ZipUtil.Enabled;
-            if (!isZipUtil)
+            isZipEnabled = OutlookFileManager.ZipUtil.Enabled;
+            if (!isZipEnabled)
             {
                 this.ArchiveAttachmentsToolStripMenuItem.Enabled = false;
                 this.AddPassWordArchiveAttachmentsToolStripMenuItem.Enabled = false;
@@ -355,7 +355,7 @@ namespace OutlookFileManager
 
                     // Making the zip items visible does not re-enable them, but this keeps them
                     // disabled when zip support is off.
-                    if (!isZipUtil)
+                    if (!isZipEnabled)
                     {
                         this.ArchiveAttachmentsToolStripMenuItem.Enabled = false;
                         this.AddPassWordArchiveAttachmentsToolStripMenuItem.Enabled = false;
@@ -896,12 +896,12 @@ namespace OutlookFileManager
                 // archive.
                 System.IO.FileInfo info = new FileInfo(fileName);
 
-                Microsoft.Office.Interop.Outlook.MailItem notefile = (Microsoft.Office.Interop.Outlook.MailItem)Globals.ThisAddIn.Application.CreateItem(Microsoft.Office.Interop.Outlook.OlItemType.olMailItem);
+                Microsoft.Office.Interop.Outlook.MailItem noteMail = (Microsoft.Office.Interop.Outlook.MailItem)Globals.ThisAddIn.Application.CreateItem(Microsoft.Office.Interop.Outlook.OlItemType.olMailItem);
 
                 // The note is created, not sent; Display(false) leaves the user to review and send
                 // it.
-                notefile.Subject = "Password:" + currentMailItem.Subject;
-                notefile.Body = "Password=[" + password + "]" + System.Environment.NewLine + "File=[" + info.Name + "]";
+                noteMail.Subject = "Password:" + currentMailItem.Subject;
+                noteMail.Body = "Password=[" + password + "]" + System.Environment.NewLine + "File=[" + info.Name + "]";
 
                 Microsoft.Office.Interop.Outlook.Recipients recipients = currentMailItem.Recipients;
                 foreach (Microsoft.Office.Interop.Outlook.Recipient r in recipients)
@@ -912,15 +912,15 @@ namespace OutlookFileManager
                     // <address>" is built so the entry can resolve outside Exchange.
                     if (r.Name.Contains(r.Address))
                     {
-                        recipient = notefile.Recipients.Add(r.Name);
+                        recipient = noteMail.Recipients.Add(r.Name);
                     }
                     else if (r.AddressEntry.AddressEntryUserType == Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
                     {
-                        recipient = notefile.Recipients.Add(r.Name);
+                        recipient = noteMail.Recipients.Add(r.Name);
                     }
                     else
                     {
-                        recipient = notefile.Recipients.Add(r.Name + " <" + r.Address + ">");
+                        recipient = noteMail.Recipients.Add(r.Name + " <" + r.Address + ">");
                     }
 
                     recipient.AddressEntry.Address = r.Address; //MAILADDRESS
@@ -930,7 +930,7 @@ namespace OutlookFileManager
 
                 }
                 // 新しいアイテムの表示
-                notefile.Display(false);
+                noteMail.Display(false);
             }
             catch (Exception ex)
             {

@@ -199,51 +199,51 @@ namespace OutlookFileManager
         //Folderアイテム作成
         private ListViewItem CreateListViewItem(Folder folder)
         {
-            ListViewItem lvItemNoname = null;
+            ListViewItem lvItem = null;
 
             //アイコン(0=Folderアイコン)
             const int itemIconId = 0;
 
             //Lvアイテム生成
-            lvItemNoname = new ListViewItem();
+            lvItem = new ListViewItem();
 
             //ファイル名
-            lvItemNoname.Text = folder.Name;
+            lvItem.Text = folder.Name;
 
             //Lvアイテムタグへ格納
-            lvItemNoname.Tag = folder;
+            lvItem.Tag = folder;
 
             //Lvアイテムアイコン指定
-            lvItemNoname.ImageIndex = itemIconId;
+            lvItem.ImageIndex = itemIconId;
 
             //返却
-            return lvItemNoname;
+            return lvItem;
         }
 
         //アイテム作成
         private ListViewItem CreateListViewItem(dynamic outlookItem)
         {
-            ListViewItem lvItemNoname = null;
+            ListViewItem lvItem = null;
             try
             {
                 //アイコン(1=アイテムアイコン)
                 const int itemIconId = 1;
 
                 //Lvアイテム生成
-                lvItemNoname = new ListViewItem();
+                lvItem = new ListViewItem();
 
                 //件名
                 if (outlookItem.Subject != null)
                 {
                     //Lvアイテムへテキスト設定
-                    lvItemNoname.Text = outlookItem.Subject;
+                    lvItem.Text = outlookItem.Subject;
                 }
 
                 //Lvアイテムタグへ格納
-                lvItemNoname.Tag = outlookItem;
+                lvItem.Tag = outlookItem;
 
                 //Lvアイテムアイコン指定
-                lvItemNoname.ImageIndex = itemIconId;
+                lvItem.ImageIndex = itemIconId;
             }
             catch (System.Exception ex)
             {
@@ -253,7 +253,7 @@ namespace OutlookFileManager
             }
 
             //返却
-            return lvItemNoname;
+            return lvItem;
         }
 
         //アイテム詳細を追加
@@ -479,8 +479,8 @@ namespace OutlookFileManager
                     //設定画面を表示
                     //クリアしておく
                     this.strCommand = string.Empty;
-                    ConfigList i = new ConfigList();
-                    i.Show();
+                    ConfigList configList = new ConfigList();
+                    configList.Show();
                     return;
                 }
 
@@ -569,7 +569,7 @@ namespace OutlookFileManager
                 }
 
                 //フォーマット整形
-                string srtData = string.Empty;
+                string selectedAddresses = string.Empty;
                 foreach (string str in this.OutlookItemDetail.SelectedItems)
                 {
                     // Only lines produced as From:, To: or Cc: are copied; headers, body lines and
@@ -580,7 +580,7 @@ namespace OutlookFileManager
                         str2 = str2.Replace("From:", "");
                         str2 = str2.Replace("To:", "");
                         str2 = str2.Replace("Cc:", "");
-                        srtData += string.Format("{0};", str2);
+                        selectedAddresses += string.Format("{0};", str2);
                     }
                 }
 
@@ -589,7 +589,7 @@ namespace OutlookFileManager
 
                 // The result may begin with or hold empty entries between semicolons, e.g. ";a;" +
                 // ";" + "b;" gives ";a;;b;".
-                currentMailItem.To = currentMailItem.To + ";" + srtData;
+                currentMailItem.To = currentMailItem.To + ";" + selectedAddresses;
                 //たまに不正扱いになるので解決コードを入れておく
                 currentMailItem.Recipients.ResolveAll();
             }
@@ -619,7 +619,7 @@ namespace OutlookFileManager
                 }
 
                 //フォーマット整形
-                string srtData = string.Empty;
+                string selectedAddresses = string.Empty;
                 foreach (string str in this.OutlookItemDetail.SelectedItems)
                 {
                     if (str.StartsWith("From:") || str.StartsWith("To:") || str.StartsWith("Cc:"))
@@ -628,14 +628,14 @@ namespace OutlookFileManager
                         str2 = str2.Replace("From:", "");
                         str2 = str2.Replace("To:", "");
                         str2 = str2.Replace("Cc:", "");
-                        srtData += string.Format("{0};", str2);
+                        selectedAddresses += string.Format("{0};", str2);
                     }
                 }
 
                 //重複修正
                 currentMailItem.CC = GetMailAddresses(currentMailItem, currentMailItem.CC);
 
-                currentMailItem.CC = currentMailItem.CC + ";" + srtData;
+                currentMailItem.CC = currentMailItem.CC + ";" + selectedAddresses;
                 //たまに不正扱いになるので解決コードを入れておく
                 currentMailItem.Recipients.ResolveAll();
             }
@@ -665,7 +665,7 @@ namespace OutlookFileManager
                 }
 
                 //フォーマット整形
-                string srtData = string.Empty;
+                string selectedAddresses = string.Empty;
                 foreach (string str in this.OutlookItemDetail.SelectedItems)
                 {
                     if (str.StartsWith("From:") || str.StartsWith("To:") || str.StartsWith("Cc:"))
@@ -674,14 +674,14 @@ namespace OutlookFileManager
                         str2 = str2.Replace("From:", "");
                         str2 = str2.Replace("To:", "");
                         str2 = str2.Replace("Cc:", "");
-                        srtData += string.Format("{0};", str2);
+                        selectedAddresses += string.Format("{0};", str2);
                     }
                 }
 
                 //重複修正
                 currentMailItem.BCC = GetMailAddresses(currentMailItem, currentMailItem.BCC);
 
-                currentMailItem.BCC = currentMailItem.BCC + ";" + srtData;
+                currentMailItem.BCC = currentMailItem.BCC + ";" + selectedAddresses;
                 //たまに不正扱いになるので解決コードを入れておく
                 currentMailItem.Recipients.ResolveAll();
             }
@@ -700,23 +700,23 @@ namespace OutlookFileManager
             Recipients recipients = item.Recipients;
             List<MailAddressEx> mailAddressExAry = new List<MailAddressEx>();
             List<Recipient> recipientAry = new List<Recipient>();
-            foreach (Recipient rr in recipients)
+            foreach (Recipient recipient in recipients)
             {
                 //短縮してるかで判定
-                MailAddressEx sss = null;
+                MailAddressEx mailAddress = null;
                 // When the name already holds the address, only the address is kept as the display
                 // text.
-                if (rr.Name.Contains(rr.Address))
+                if (recipient.Name.Contains(recipient.Address))
                 {
-                    sss = new MailAddressEx(rr.Address, rr.Type);
+                    mailAddress = new MailAddressEx(recipient.Address, recipient.Type);
                 }
                 else
                 {
-                    sss = new MailAddressEx(rr.Name + " <" + rr.Address + ">", rr.Address, rr.Type);
+                    mailAddress = new MailAddressEx(recipient.Name + " <" + recipient.Address + ">", recipient.Address, recipient.Type);
                 }
 
-                mailAddressExAry.Add(sss);
-                recipientAry.Add(rr);
+                mailAddressExAry.Add(mailAddress);
+                recipientAry.Add(recipient);
             }
 
             if (string.IsNullOrEmpty(addressesstring))

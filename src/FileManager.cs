@@ -39,14 +39,14 @@ namespace OutlookFileManager
         {
             this.cmb_PathText.FormattingEnabled = true;
             this.cmb_PathText.Name = "cmb_PathText";
-            this.cmb_PathText.KeyUp += new System.Windows.Forms.KeyEventHandler(this.comboBox1_KeyUp);
+            this.cmb_PathText.KeyUp += new System.Windows.Forms.KeyEventHandler(this.cmb_PathText_KeyUp);
 
             this.lvw_FolderView.BorderStyle = System.Windows.Forms.BorderStyle.None;
             this.lvw_FolderView.Name = "lvw_FolderView";
             this.lvw_FolderView.UseCompatibleStateImageBehavior = false;
-            this.lvw_FolderView.SelectedIndexChanged += new System.EventHandler(this.listView1_SelectedIndexChanged);
-            this.lvw_FolderView.KeyUp += new System.Windows.Forms.KeyEventHandler(this.listView1_KeyUp);
-            this.lvw_FolderView.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listView1_MouseDoubleClick);
+            this.lvw_FolderView.SelectedIndexChanged += new System.EventHandler(this.lvw_FolderView_SelectedIndexChanged);
+            this.lvw_FolderView.KeyUp += new System.Windows.Forms.KeyEventHandler(this.lvw_FolderView_KeyUp);
+            this.lvw_FolderView.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.lvw_FolderView_MouseDoubleClick);
 
             this.AttachmentsToolStripMenuItem.Click += new EventHandler(this.AttachmentsToolStripMenuItem_Click);
             this.ArchiveAttachmentsToolStripMenuItem.Click += new EventHandler(this.ArchiveAttachmentsToolStripMenuItem_Click);
@@ -105,7 +105,7 @@ namespace OutlookFileManager
 
             RefreshListView(defaultPath);
 
-            // The disable is repeated in listView1_SelectedIndexChanged, because that handler
+            // The disable is repeated in lvw_FolderView_SelectedIndexChanged, because that handler
             // makes these items visible again.
             isZipEnabled = OutlookFileManager.ZipUtil.Enabled;
             if (!isZipEnabled)
@@ -303,7 +303,7 @@ namespace OutlookFileManager
         /// Rebuilds the context menu for the current selection and fills the information label. Any
         /// selection change resets the typed-key buffer.
         /// </summary>
-        private void listView1_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void lvw_FolderView_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             this.strCommand = string.Empty;
 
@@ -520,7 +520,7 @@ namespace OutlookFileManager
         /// Keys in the list: Return opens the selected folder, Back goes up a level, and Delete
         /// removes matching attachments after confirmation. All other keys only feed strCommand.
         /// </summary>
-        private void listView1_KeyUp(object sender, KeyEventArgs e)
+        private void lvw_FolderView_KeyUp(object sender, KeyEventArgs e)
         {
             try
             {
@@ -697,7 +697,7 @@ namespace OutlookFileManager
         /// A double click opens folders only; files are ignored here and are opened through the
         /// Execute menu.
         /// </summary>
-        private void listView1_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void lvw_FolderView_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             try
             {
@@ -738,9 +738,9 @@ namespace OutlookFileManager
 
         /// <summary>
         /// Return in the combo jumps to the typed path after the same special-folder mapping as
-        /// listView1_KeyUp.
+        /// lvw_FolderView_KeyUp.
         /// </summary>
-        private void comboBox1_KeyUp(object sender, KeyEventArgs e)
+        private void cmb_PathText_KeyUp(object sender, KeyEventArgs e)
         {
             try
             {

@@ -105,9 +105,9 @@ namespace OutlookFileManager
             this.OutlookItemsView.Size = new System.Drawing.Size(280, 248);
             this.OutlookItemsView.TabIndex = 0;
             this.OutlookItemsView.UseCompatibleStateImageBehavior = false;
-            this.OutlookItemsView.SelectedIndexChanged += new System.EventHandler(this.listView1_SelectedIndexChanged);
-            this.OutlookItemsView.KeyUp += new System.Windows.Forms.KeyEventHandler(this.listView1_KeyUp);
-            this.OutlookItemsView.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listView1_MouseDoubleClick);
+            this.OutlookItemsView.SelectedIndexChanged += new System.EventHandler(this.OutlookItemsView_SelectedIndexChanged);
+            this.OutlookItemsView.KeyUp += new System.Windows.Forms.KeyEventHandler(this.OutlookItemsView_KeyUp);
+            this.OutlookItemsView.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.OutlookItemsView_MouseDoubleClick);
             // 
             // OutlookItemDetail
             // 
@@ -118,7 +118,7 @@ namespace OutlookFileManager
             this.OutlookItemDetail.Name = "OutlookItemDetail";
             this.OutlookItemDetail.Size = new System.Drawing.Size(280, 176);
             this.OutlookItemDetail.TabIndex = 0;
-            this.OutlookItemDetail.SelectedIndexChanged += new System.EventHandler(this.listBox1_SelectedIndexChanged);
+            this.OutlookItemDetail.SelectedIndexChanged += new System.EventHandler(this.OutlookItemDetail_SelectedIndexChanged);
             // 
             // IconLargeImageList
             // 

@@ -311,7 +311,7 @@ namespace OutlookFileManager
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void listView1_SelectedIndexChanged(object sender, EventArgs e)
+        private void OutlookItemsView_SelectedIndexChanged(object sender, EventArgs e)
         {
             //クリアしとく
             this.strCommand = string.Empty;
@@ -420,7 +420,7 @@ namespace OutlookFileManager
             }
         }
 
-        private void listView1_MouseDoubleClick(object sender, MouseEventArgs e)
+        private void OutlookItemsView_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             try
             {
@@ -468,7 +468,7 @@ namespace OutlookFileManager
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void listView1_KeyUp(object sender, KeyEventArgs e)
+        private void OutlookItemsView_KeyUp(object sender, KeyEventArgs e)
         {
             try
             {
@@ -759,7 +759,7 @@ namespace OutlookFileManager
             return addresses;
         }
 
-        private void listBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void OutlookItemDetail_SelectedIndexChanged(object sender, EventArgs e)
         {
             //クリアしとく
             this.strCommand = string.Empty;

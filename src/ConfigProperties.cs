@@ -30,9 +30,9 @@ namespace OutlookFileManager
             {
                 if(value == null)
                 {
-                    // The name here must match the Find call in the constructor and
-                    // ConfigUtil.IS_USE_FILEMANAGER, or a fresh property is added on every load.
-                    m_IsUseFileManager = m_storage.UserProperties.Add("IsUseFileManager", Outlook.OlUserPropertyType.olYesNo, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                    // The Find call in the constructor looks for the same name, so the property is
+                    // added only once.
+                    m_IsUseFileManager = m_storage.UserProperties.Add(ConfigUtil.IS_USE_FILEMANAGER, Outlook.OlUserPropertyType.olYesNo, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                     m_IsUseFileManager.Value = ConfigUtil.IsUseFileManager;
                 }
                 else
@@ -50,7 +50,7 @@ namespace OutlookFileManager
             {
                 if (value == null)
                 {
-                    m_IsUseMailManager = m_storage.UserProperties.Add("IsUseMailManager", Outlook.OlUserPropertyType.olYesNo, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                    m_IsUseMailManager = m_storage.UserProperties.Add(ConfigUtil.IS_USE_MAILMANAGER, Outlook.OlUserPropertyType.olYesNo, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                     m_IsUseMailManager.Value = ConfigUtil.IsUseMailManager;
                 }
                 else
@@ -68,7 +68,7 @@ namespace OutlookFileManager
             {
                 if (value == null)
                 {
-                    m_DefaultPathForFileManager = m_storage.UserProperties.Add("DefaultPathForFileManager", Outlook.OlUserPropertyType.olText, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                    m_DefaultPathForFileManager = m_storage.UserProperties.Add(ConfigUtil.DEFAULT_PATH_FOR_FILEMANAGER, Outlook.OlUserPropertyType.olText, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                     m_DefaultPathForFileManager.Value = ConfigUtil.DefaultPathForFileManager;
                 }
                 else
@@ -87,7 +87,7 @@ namespace OutlookFileManager
                 if (value == null)
                 {
                     // Stored as olInteger, so the value written must fit in an int.
-                    m_MaxItemCountForMailManager = m_storage.UserProperties.Add("MaxItemCountForMailManager", Outlook.OlUserPropertyType.olInteger, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                    m_MaxItemCountForMailManager = m_storage.UserProperties.Add(ConfigUtil.MAX_ITEM_COUNT_FOR_MAILMANAGER, Outlook.OlUserPropertyType.olInteger, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                     m_MaxItemCountForMailManager.Value = ConfigUtil.MaxItemCountForMailManager;
                 }
                 else
@@ -105,7 +105,7 @@ namespace OutlookFileManager
             {
                 if (value == null)
                 {
-                    m_DefaultPathListForFileManager = m_storage.UserProperties.Add("DefaultPathListForFileManager", Outlook.OlUserPropertyType.olText, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                    m_DefaultPathListForFileManager = m_storage.UserProperties.Add(ConfigUtil.DEFAULT_PATH_LIST_FOR_FILEMANAGER, Outlook.OlUserPropertyType.olText, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                     m_DefaultPathListForFileManager.Value = ConfigUtil.DefaultPathListForFileManager;
                 }
                 else
@@ -127,7 +127,7 @@ namespace OutlookFileManager
             {
                 if (value == null)
                 {
-                    m_PasswordListForFileManager = m_storage.UserProperties.Add("PasswordListForFileManager", Outlook.OlUserPropertyType.olText, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
+                    m_PasswordListForFileManager = m_storage.UserProperties.Add(ConfigUtil.PASSWORD_LIST_FOR_FILEMANAGER, Outlook.OlUserPropertyType.olText, System.Reflection.Missing.Value, System.Reflection.Missing.Value);
                     m_PasswordListForFileManager.Value = ConfigUtil.PasswordListForFileManager;
                 }
                 else
@@ -149,12 +149,12 @@ namespace OutlookFileManager
             // null.
             m_storage = storage;
 
-            IsUseFileManager = storage.UserProperties.Find("IsUseFileManager", Missing.Value);
-            IsUseMailManager = storage.UserProperties.Find("IsUseMailManager", Missing.Value);
-            DefaultPathForFileManager = storage.UserProperties.Find("DefaultPathForFileManager", Missing.Value);
-            MaxItemCountForMailManager = storage.UserProperties.Find("MaxItemCountForMailManager", Missing.Value);
-            DefaultPathListForFileManager = storage.UserProperties.Find("DefaultPathListForFileManager", Missing.Value);
-            PasswordListForFileManager = storage.UserProperties.Find("PasswordListForFileManager", Missing.Value);
+            IsUseFileManager = storage.UserProperties.Find(ConfigUtil.IS_USE_FILEMANAGER, Missing.Value);
+            IsUseMailManager = storage.UserProperties.Find(ConfigUtil.IS_USE_MAILMANAGER, Missing.Value);
+            DefaultPathForFileManager = storage.UserProperties.Find(ConfigUtil.DEFAULT_PATH_FOR_FILEMANAGER, Missing.Value);
+            MaxItemCountForMailManager = storage.UserProperties.Find(ConfigUtil.MAX_ITEM_COUNT_FOR_MAILMANAGER, Missing.Value);
+            DefaultPathListForFileManager = storage.UserProperties.Find(ConfigUtil.DEFAULT_PATH_LIST_FOR_FILEMANAGER, Missing.Value);
+            PasswordListForFileManager = storage.UserProperties.Find(ConfigUtil.PASSWORD_LIST_FOR_FILEMANAGER, Missing.Value);
         }
 
         public void Save()

@@ -27,8 +27,7 @@ namespace OutlookFileManager
         public const string VALUE = "Value";
 
         /// <summary>
-        /// These key strings double as the UserProperty names used in ConfigProperties, and the two
-        /// must stay identical.
+        /// These key strings double as the UserProperty names used in ConfigProperties.
         /// </summary>
         public const string IS_USE_FILEMANAGER = "IsUseFileManager";
         public const string IS_USE_MAILMANAGER = "IsUseMailManager";

@@ -189,8 +189,7 @@ namespace OutlookFileManager
 
             foreach (var line in lines)
             {
-                // This test is case-sensitive, while the closing headers below are compared in
-                // upper case. A line starting "TO:" never opens the section.
+                // This test is case-sensitive, so a line starting "TO:" never opens the section.
                 if (line.StartsWith(TO))
                 {
                     isTo = true;
@@ -203,18 +202,10 @@ namespace OutlookFileManager
                     }
                 }
 
-                // The section ends at any other header line, such as "Reply-To:" or "Sender:". The
-                // "To:" line itself passes both tests and is parsed for an address in the else
-                // branch.
-                if (line.StartsWith(FROM) || line.StartsWith(CC) || line.StartsWith(BCC))
-                {
-                    isTo = false;
-                }
-                else if (line.ToUpper().StartsWith(MESSAGE_ID.ToUpper())
-                    || line.ToUpper().StartsWith(SUBJECT.ToUpper())
-                    || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
-                    || line.ToUpper().StartsWith(REFERENCES.ToUpper())
-                    || (!line.StartsWith(TO) && IsHeaderLine(line)))
+                // The section ends at any other header line, such as "Cc:", "Reply-To:" or
+                // "Subject:". The "To:" line itself passes the test and is parsed for an address
+                // in the else branch.
+                if (!line.StartsWith(TO) && IsHeaderLine(line))
                 {
                     isTo = false;
                 }
@@ -318,15 +309,7 @@ namespace OutlookFileManager
                     }
                 }
 
-                if (line.StartsWith(FROM) || line.StartsWith(TO) || line.StartsWith(BCC))
-                {
-                    isCc = false;
-                }
-                else if (line.ToUpper().StartsWith(MESSAGE_ID.ToUpper())
-                    || line.ToUpper().StartsWith(SUBJECT.ToUpper())
-                    || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
-                    || line.ToUpper().StartsWith(REFERENCES.ToUpper())
-                    || (!line.StartsWith(CC) && IsHeaderLine(line)))
+                if (!line.StartsWith(CC) && IsHeaderLine(line))
                 {
                     isCc = false;
                 }
@@ -418,15 +401,7 @@ namespace OutlookFileManager
                     }
                 }
 
-                if (line.StartsWith(TO) || line.StartsWith(CC) || line.StartsWith(BCC))
-                {
-                    isFrom = false;
-                }
-                else if (line.ToUpper().StartsWith(MESSAGE_ID.ToUpper())
-                    || line.ToUpper().StartsWith(SUBJECT.ToUpper())
-                    || line.ToUpper().StartsWith(IN_REPLY_TO.ToUpper())
-                    || line.ToUpper().StartsWith(REFERENCES.ToUpper())
-                    || (!line.StartsWith(FROM) && IsHeaderLine(line)))
+                if (!line.StartsWith(FROM) && IsHeaderLine(line))
                 {
                     isFrom = false;
                 }
